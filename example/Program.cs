@@ -132,7 +132,7 @@ public static class Program
 			} else if (value is Camera) {
 				shown = (((Camera)value).enabled ? "on at " : "off at ") + ((Camera)value).transform.position;
 			} else if (value is Transform) {
-				shown = ((Transform)value).position.ToString ();
+				shown = ((Transform)value).position + " turned " + ((Transform)value).rotation;
 			} else if (value is UnityEngine.Object && (UnityEngine.Object)value != null) {
 				shown = ((UnityEngine.Object)value).name;
 			} else if (value is ICollection && !field.FieldType.IsArray) {

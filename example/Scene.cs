@@ -49,7 +49,7 @@ public static class Scene
 		manager.waterHolder = water;
 		manager.mountains = new Renderer[] {
 			Mountain ("Korkum mountain", 3000f, 1500f, 1000f, 600f), Mountain ("Rainers peak", -1500f, -1000f, 800f, 800f),
-			Mountain ("Eltaros peak", 1500f, 13000f, 800f, 800f), Mountain ("Skyler volcano", -6000f, 6000f, 2000f, 1400f),
+			Mountain ("Eltaros peak", 600f, 14400f, 800f, 800f), Mountain ("Skyler volcano", -6000f, 6000f, 2000f, 1400f),
 		};
 		manager.volacanoTop = Make ("Volcano top", null, new Vector3 (-6000f, 1400f, 6000f)).transform;
 		manager.sunLight = Sun ("Sun");

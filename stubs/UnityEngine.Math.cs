@@ -79,6 +79,11 @@ namespace UnityEngine
 		// a * b turns by b first, then by a.
 		public static Quaternion operator * (Quaternion a, Quaternion b) { return new Quaternion (a.n * b.n); }
 		public static Vector3 operator * (Quaternion q, Vector3 v) { N.Vector3 r = N.Vector3.Transform (v.n, q.n); return new Vector3 (r.X, r.Y, r.Z); }
+
+		public override string ToString ()
+		{
+			return string.Format ("({0:F2}, {1:F2}, {2:F2}, {3:F2})", x, y, z, w);
+		}
 	}
 
 	public struct Color
