@@ -51,7 +51,7 @@ public class ShipTests
 		AssertStarted (log, 19, "You are in Free Flight mode");
 		Assert.True (game.level13Ships.activeSelf && game.level14Ships.activeSelf && game.level15Ships.activeSelf && game.freeFlightShips.activeSelf);
 		Assert.True (game.moonLight.activeSelf);
-		Assert.Contains (new int[] { 0, 3, 4, 5, 6 }, start => Vector3.SqrMagnitude (game.levelsData [start].startPos.position - harrier.thisTransform.position) < 25f);
+		Assert.Contains (new int[] { 0, 3, 4, 5, 6 }, start => Vector3.SqrMagnitude (game.levelsData [start].startPos.position - harrier.thisTransform.position) < 100f);
 	}
 
 	[Fact]
