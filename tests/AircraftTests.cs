@@ -150,7 +150,9 @@ public class AircraftTests
 	public void RewindGoesBackToAnEarlierPose ()
 	{
 		Level (0, "fly 0 300 -5000 0 0 100", "run 11", "tap PauseButtonClicked", "tap RewindButtonClicked");
-		Assert.InRange (harrier.thisTransform.position.z, -4500f, -3900f);
+		// Flown 1100 m in 11 s, recorded twice a second: back 5 s, to the 11th of 21 records.
+		Assert.InRange (harrier.thisTransform.position.z, -4450f, -4400f);
+		Assert.Equal (11, AircraftControl.flightData.Count);
 		Assert.Equal (4, game.rewindCounter);
 		Assert.Equal (1f, Time.timeScale);
 		Assert.True (game.gameHUD.activeSelf);

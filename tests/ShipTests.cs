@@ -24,6 +24,16 @@ public class ShipTests
 	}
 
 	[Fact]
+	public void EnemyMissileFlownIntoShootsTheAircraftDown ()
+	{
+		string log = Level (13, "fly 0 300 13700 0 0 150", "run 1.1", close, "run 1.6", close, "run 5");
+		Assert.True (harrier.crashed);
+		Assert.Contains ("Analytics LevelFailed {Level Number: '13'", log);
+		Assert.Equal ("Shot down by an enemy missile", game.pauseScreenSubHeading.text);
+		Assert.True (game.enemyShips [0].lastMissile.exploded);
+	}
+
+	[Fact]
 	public void Level14TwoShips ()
 	{
 		string log = Level (14, SinkShipAt (-8000f, 12000f), "show", close, SinkShipAt (-7000f, 12500f), "run 2");
@@ -82,6 +92,7 @@ public class ShipTests
 		Assert.Contains ("GameManager.missileCamera: on", missile);
 		Assert.Contains ("GameManager.missileCamMissileText: \"\"\n", missile);
 		Assert.Contains ("GameManager.missileCamShipText: \"\" (hidden)", missile);
+		Assert.Contains ("GameManager.missileWarningSound: playing\nGameManager.missileWarningSpeech: playing", missile);
 		// The orbiting camera circles 30 above the ship, which floats at y 5.
 		Assert.Matches ("GameManager.missileCamera: on at \\([-0-9.]+, 35.0, ", exploding);
 		Assert.Contains ("GameManager.missileCamShipText: \"\"\n", exploding);
