@@ -141,10 +141,12 @@ public static class Program
 				shown = value.ToString ();
 			}
 			string key = owner.name + "." + field.Name, last;
-			if (shown != null && !(changesOnly && (!(value is GameObject || value is UILabel) || shown == (shownBefore.TryGetValue (key, out last) ? last : null)))) {
-				Console.WriteLine (key + ": " + shown);
-				shownBefore [key] = shown;
+			bool unchanged = shownBefore.TryGetValue (key, out last) && last == shown;
+			if (shown == null || changesOnly && (unchanged || !(value is GameObject || value is UILabel))) {
+				continue;
 			}
+			Console.WriteLine (key + ": " + shown);
+			shownBefore [key] = shown;
 		}
 	}
 }

@@ -137,7 +137,7 @@ namespace UnityEngine
 		static void Clear (bool all)
 		{
 			foreach (GameObject gameObject in objects.ToArray ()) {
-				if (!gameObject.destroyed && gameObject.transform.parent == null && (all || !gameObject.kept)) {
+				if (gameObject.transform.parent == null && (all || !gameObject.kept)) {
 					Destroy (gameObject);
 				}
 			}
