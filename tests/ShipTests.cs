@@ -73,7 +73,8 @@ public class ShipTests
 		Assert.Contains ("GameManager.missileLocked: False", locking);
 		Assert.Contains ("GameManager.missileLockingSound: playing", locking);
 		Assert.Contains ("GameManager.targetReticle: on", locking);
-		Assert.DoesNotContain ("GameManager.targetReticleTransform: (0.0, 0.0, 0.0) turned (0.00, 0.00, 0.00, 1.00)", locking);
+		Assert.DoesNotMatch ("GameManager.targetReticleTransform: .* turned \\(0.00, 0.00, 0.00, 1.00\\)", locking);
+		Assert.Matches ("GameManager.targetReticleTransform: .* turned \\(0.00, 0.00, 0.00, 1.00\\)", locked);
 		Assert.Contains ("GameManager.missileButtonUI: active", locking);
 		Assert.Contains ("GameManager.missileLocked: True", locked);
 		Assert.Contains ("GameManager.missileFireOnIcon: on", locked);
