@@ -44,7 +44,7 @@ public static class Scene
 		GameManager manager = new GameObject ("GameManager").AddComponent<GameManager> ();
 		manager.aircraftCarrierTransform = carrier;
 		manager.featherSonRunWay = runway;
-		manager.featherSonRunwayTarmac = Make ("Tarmac", runway, runway.position).transform;
+		manager.featherSonRunwayTarmac = Make ("Tarmac", runway, runway.position + Vector3.up * 2f).transform;
 		manager.cargoShipTransform = cargoShip;
 		manager.waterHolder = water;
 		manager.mountains = new Renderer[] {

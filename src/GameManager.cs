@@ -235,10 +235,10 @@ public class GameManager : MonoBehaviour
 			waterHolder.position = new Vector3 (waterXPos, 0, waterZPos);
 
 
-			// The tarmac is lifted by 1% of the aircraft's height above it, and never below 0. At
-			// 300 units above, it rises by 3.
-			float addTarmacHeight = Mathf.Max (0f, (AircraftControl.aircraftControl.thisTransform.position.y - featherSonRunwayTarmac.position.y)* 0.01f);
-			featherSonRunwayTarmac.localPosition = Vector3.up * addTarmacHeight;
+			// The tarmac is lifted from its resting height by 1% of the aircraft's height above that
+			// rest, and never below it. At 300 units above, it rises by 3.
+			float addTarmacHeight = Mathf.Max (0f, (AircraftControl.aircraftControl.thisTransform.position.y - (featherSonRunwayTarmac.position.y - featherSonRunwayTarmac.localPosition.y + tarmacBasePos))* 0.01f);
+			featherSonRunwayTarmac.localPosition = Vector3.up * (tarmacBasePos + addTarmacHeight);
 		}
 		
 		// Back/Escape acts on the topmost screen: from the pause screen it goes home, during play

@@ -179,7 +179,7 @@ public class AircraftTests
 		Assert.True ((game.hudCompassBG.localRotation * Vector3.up).x < -0.99f);
 		Assert.InRange (Vector3.SqrMagnitude (game.hudCompassTarget.localPosition - new Vector3 (0f, -90f, 0f)), 0f, 0.01f);
 		Assert.Equal (new Vector3 (8000f, 0f, 0f).ToString (), game.waterHolder.position.ToString ());
-		Assert.InRange (game.featherSonRunwayTarmac.localPosition.y, 2.9f, 3f);
+		Assert.InRange (game.featherSonRunwayTarmac.localPosition.y, 4.95f, 4.97f);
 		Assert.Equal ("194", game.AirspeedText.text);
 		Assert.Equal ("984", game.AltitudeText.text);
 	}
