@@ -3,7 +3,7 @@ using Xunit;
 using static Example;
 
 /// <summary>
-/// Missions 1 to 12 and play (jobs 1 to 12 and 17 to 20), then the rules the aircraft rests on.
+/// Missions 1 to 12 and play, then the rules the aircraft rests on.
 /// </summary>
 public class AircraftTests
 {

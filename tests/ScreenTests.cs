@@ -3,7 +3,7 @@ using Xunit;
 using static Example;
 
 /// <summary>
-/// The screens and buttons, through PluginManager (jobs 23 to 33), then the rules they rest on.
+/// The screens and buttons, through PluginManager, then the rules they rest on.
 /// </summary>
 public class ScreenTests
 {

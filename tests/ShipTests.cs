@@ -3,8 +3,7 @@ using Xunit;
 using static Example;
 
 /// <summary>
-/// Levels 13 to 15, free flight, missile lock and the missile camera (jobs 13 to 16, 21, 22), then
-/// the rules they rest on.
+/// Levels 13 to 15, free flight, missile lock and the missile camera, then the rules they rest on.
 /// </summary>
 public class ShipTests
 {
